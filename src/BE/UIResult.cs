@@ -297,8 +297,8 @@ namespace BE
 
                     if (BESetting.SceneScore[BESetting.ActiveSceneID] == 0)
                         PlayerInfo.Instance.NewMissionPassed = true;
-					// Holds old minus new stars, which is negative here.
-					PlayerInfo.Instance.NewStarsAdded = BESetting.SceneScore[BESetting.ActiveSceneID] - star ; 
+					// Holds the stars this run added: new minus old.
+					PlayerInfo.Instance.NewStarsAdded = star - BESetting.SceneScore[BESetting.ActiveSceneID] ; 
 					newStars = true;
 					// Pays StarCost/2 × (n(n+1) − m(m+1)), so star k is worth k × StarCost. With
 					// StarCost 10, going from 1 to 3 stars gives 5 × (12 − 2) = 50.
@@ -455,9 +455,9 @@ namespace BE
 			
 			}else if (hintPanel) {
 				hintPanel.SwitchActive(true);
-				// Random.Range with ints excludes the upper bound, so hints run from 1 to
-				// HintCount−1.
-				hintText.text = I2.Loc.ScriptLocalization.Get("Hint/HINT_" + Random.Range(1, BESetting.HintCount));
+				// Random.Range with ints excludes the upper bound, so HintCount + 1 lets hints run
+				// from 1 to HintCount.
+				hintText.text = I2.Loc.ScriptLocalization.Get("Hint/HINT_" + Random.Range(1, BESetting.HintCount + 1));
 			}
 
 			buttonExitText.text =  I2.Loc.ScriptLocalization.Get (bSuccess ? "CONTINUE" : "LEAVE");
