@@ -38,7 +38,6 @@ public class Overdrive : MonoBehaviour {
     void Start() {
         UIPlate = (UIOverdriveBar)UIInGame.instance.AddHealthBar(OverdriveDefault.Instance.prefUI, transform, new Vector3(0, 4, 0));
         
-        UIPlate.Shield.maxValue = GetFullCharge;
         UIPlate.Shield.value = 0;
         
         UIPlate.Button.gameObject.SwitchActive(false);
@@ -60,9 +59,10 @@ public class Overdrive : MonoBehaviour {
             platform = GetComponent<Platform>();
         }
 
-        // Overdrive speed upgrades shorten the charge, so a sum of 0.2 turns 5 into 4. This runs
-        // after the UI max is set, so the bar keeps the unreduced maximum.
+        // Overdrive speed upgrades shorten the charge, so a sum of 0.2 turns 5 into 4. The bar's
+        // max is set after this, so it is the reduced charge.
         fullCharge = GetFullCharge * (1 - TDDatabase.GetTowerType(tower.Type).GetSumUpgradeValue(WeaponBuff.Stat.overdriveSpeed));
+        UIPlate.Shield.maxValue = GetFullCharge;
     }
     
     void Update() {
