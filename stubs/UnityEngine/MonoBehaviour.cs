@@ -22,8 +22,6 @@ namespace UnityEngine
             return c;
         }
 
-        public void StopAllCoroutines() { EngineHost.StopCoroutines(this); }
-
         public void Invoke(string methodName, float time)
         {
             EngineHost.invokes.Add(new KeyValuePair<MonoBehaviour, KeyValuePair<string, float>>(this,

@@ -10,7 +10,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+    public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
 
     public class Texture : Object
     {
@@ -161,7 +161,6 @@ namespace UnityEngine
         static readonly Dictionary<string, object> globals = new Dictionary<string, object>();
 
         public static void SetGlobalInt(string name, int value) { globals[name] = value; }
-        public static int GetGlobalInt(string name) { return globals.TryGetValue(name, out var v) ? (int)v : 0; }
         public static void SetGlobalVectorArray(string name, Vector4[] values) { globals[name] = (Vector4[])values.Clone(); }
         public static Vector4[] GetGlobalVectorArray(string name) { return globals.TryGetValue(name, out var v) ? (Vector4[])v : null; }
     }
