@@ -173,7 +173,9 @@ public class BattleFlowTests
             Then(Lose, "set UIResult supportChance 100", "set UIResult supportPackChance 100", "set UIResult doublerChance 100"));
         foreach (var p in new[] { "supportPanel", "supportPackPanel", "doublerPanel", "hintPanel" })
             Assert.Equal(p == offer, Battle.Shown("UIResult/" + p));
-        if (!cleared) Assert.Contains(Text("hintText"), Enumerable.Range(1, 3).Select(i => I2.Loc.ScriptLocalization.Get("Hint/HINT_" + i)));
+        if (cleared) return;
+        var hints = Enumerable.Range(0, 30).Select(i => { UIResult.Show(false); return Text("hintText"); }).Distinct().OrderBy(h => h);
+        Assert.Equal(Enumerable.Range(1, 3).Select(i => I2.Loc.ScriptLocalization.Get("Hint/HINT_" + i)).OrderBy(h => h), hints);
     }
 
     [Fact]
