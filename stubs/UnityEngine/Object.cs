@@ -24,7 +24,6 @@ namespace UnityEngine
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name; }
 
-        public static Object Instantiate(Object original) { return original.Copy(null, true); }
         public static T Instantiate<T>(T original) where T : Object { return (T)original.Copy(null, true); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)original.Copy(parent, false); }
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)original.Copy(parent, worldPositionStays); }
@@ -62,8 +61,6 @@ namespace UnityEngine
         bool active = true;
         public string tag = "Untagged";
         public bool isStatic;
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name)
         {
@@ -236,12 +233,6 @@ namespace UnityEngine
         public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 
         internal virtual Component Clone() { return (Component)MemberwiseClone(); }
-
-        internal override Object Copy(Transform parent, bool worldPositionStays)
-        {
-            var copy = (GameObject)gameObject.Copy(parent, worldPositionStays);
-            return copy.components[gameObject.components.IndexOf(this)];
-        }
     }
 
     public class Behaviour : Component
