@@ -24,8 +24,7 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time)
         {
-            EngineHost.invokes.Add(new KeyValuePair<MonoBehaviour, KeyValuePair<string, float>>(this,
-                new KeyValuePair<string, float>(methodName, Time.time + time)));
+            EngineHost.invokes.Add((this, methodName, Time.time + time));
         }
     }
 
@@ -86,8 +85,7 @@ namespace UnityEngine
     {
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        internal static readonly List<KeyValuePair<MonoBehaviour, KeyValuePair<string, float>>> invokes =
-            new List<KeyValuePair<MonoBehaviour, KeyValuePair<string, float>>>();
+        internal static readonly List<(MonoBehaviour owner, string method, float due)> invokes = new List<(MonoBehaviour, string, float)>();
         internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> keysNext = new HashSet<KeyCode>();
 
@@ -111,9 +109,9 @@ namespace UnityEngine
             foreach (var b in behaviours.Where(b => b.started && b.isActiveAndEnabled && !b.destroyed).ToArray())
                 Call(b, "Update");
 
-            foreach (var inv in invokes.Where(i => i.Value.Value <= Time.time).ToArray()) {
+            foreach (var inv in invokes.Where(i => i.due <= Time.time).ToArray()) {
                 invokes.Remove(inv);
-                if (inv.Key) Call(inv.Key, inv.Value.Key);
+                if (inv.owner) Call(inv.owner, inv.method);
             }
             foreach (var c in coroutines.ToArray())
                 if (!c.endOfFrame && c.frame <= Time.frameCount && (c.ready == null || c.ready())) c.Step();

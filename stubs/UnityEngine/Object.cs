@@ -162,13 +162,11 @@ namespace UnityEngine
             var map = new Dictionary<Object, Object>();
             var copy = CopyTree(map);
             copy.name = name + "(Clone)";
+            copy.transform.SetParent(parent, false);
             if (worldPositionStays) {
-                copy.transform.SetParent(parent, false);
                 copy.transform.position = transform.position;
                 copy.transform.rotation = transform.rotation;
                 copy.transform.localScale = Vector3.Div(transform.lossyScale, parent ? parent.lossyScale : Vector3.one);
-            } else {
-                copy.transform.SetParent(parent, false);
             }
             foreach (var pair in map)
                 if (pair.Value is Component c && !(c is Transform)) Remap(c, map);
