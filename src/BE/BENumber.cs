@@ -17,7 +17,6 @@ namespace BE
 
 		public float Speed = 1;
 
-		IncType type;
 		double min;
 		double max;
 		double current;
@@ -28,7 +27,6 @@ namespace BE
 
 		public BENumber (IncType type, double min, double max, double value)
 		{
-			this.type = type;
 			this.min = min;
 			this.max = max;
 			current = target = from = Clamp (value);

@@ -17,7 +17,7 @@ namespace BE
 		/// Number of the message on the panel, -1 when none is shown.
 		/// </summary>
 		public int shown = -1;
-		List<int> ended = new List<int> ();
+		HashSet<int> ended = new HashSet<int> ();
 
 		void Start ()
 		{
@@ -60,17 +60,15 @@ namespace BE
 
 		public void SetEndByNumber (int n)
 		{
-			if (n == shown) {
+			if (n == shown)
 				Close (n);
-			} else if (!ended.Contains (n)) {
+			else
 				ended.Add (n);
-			}
 		}
 
 		void Close (int n)
 		{
-			if (!ended.Contains (n))
-				ended.Add (n);
+			ended.Add (n);
 			shown = -1;
 			messagePanel.SetActive (false);
 			if (MissionEvents.instance != null)

@@ -16,7 +16,7 @@ namespace BE
 
 		public UIHealthBar AddHealthBar (GameObject prefab, Transform target, Vector3 offset)
 		{
-			GameObject go = (GameObject)Instantiate (prefab, transform);
+			GameObject go = Instantiate (prefab, transform);
 			go.SetActive (true);
 			UIHealthBar bar = go.GetComponent<UIHealthBar> ();
 			bar.target = target;
