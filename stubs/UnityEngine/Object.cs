@@ -162,12 +162,13 @@ namespace UnityEngine
             var map = new Dictionary<Object, Object>();
             var copy = CopyTree(map);
             copy.name = name + "(Clone)";
-            copy.transform.SetParent(parent, false);
+            // At the root the copy's local values are world values; SetParent keeps or drops them.
             if (worldPositionStays) {
-                copy.transform.position = transform.position;
-                copy.transform.rotation = transform.rotation;
-                copy.transform.localScale = Vector3.Div(transform.lossyScale, parent ? parent.lossyScale : Vector3.one);
+                copy.transform.localPosition = transform.position;
+                copy.transform.localRotation = transform.rotation;
+                copy.transform.localScale = transform.lossyScale;
             }
+            copy.transform.SetParent(parent, worldPositionStays);
             foreach (var pair in map)
                 if (pair.Value is Component c && !(c is Transform)) Remap(c, map);
             if (copy.activeInHierarchy) copy.WakeTree();
