@@ -44,6 +44,10 @@ public class SharingTests
         Assert.Equal((Intent.ACTION_SEND, "image/*", "file:///" + png), (Sent.action, Sent.type, Sent.extras[Intent.EXTRA_STREAM].ToString()));
         Assert.Equal(("I cleared a mission with three stars!", "My victory"), (Sent.extras[Intent.EXTRA_TEXT], Sent.extras[Intent.EXTRA_SUBJECT]));
         Assert.DoesNotContain("Shared:", Battle.Log);
+        Assert.True(Battle.Shown("SharingUI") && !Battle.Shown("UIResult"));
+        Battle.Run("click SharingUI/closeButton");
+        Assert.True(Battle.Shown("UIResult") && !Battle.Shown("SharingUI"));
+        Battle.Run("click UIResult/shareButton");
         Time.timeScale = 1;
         Battle.Run("call MainCamera ShareSucseesEvent x", "frames 60");
         Assert.Equal(2, Battle.Log.Split("Shared:").Length);

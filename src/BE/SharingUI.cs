@@ -12,11 +12,13 @@ namespace BE
 		public static SharingUI Instance;
 		public Image shareImage;
 		public Button shareButton;
+		public Button closeButton;
 
 		void Awake ()
 		{
 			Instance = this;
 			shareButton.onClick.AddListener (OnButtonShare);
+			closeButton.onClick.AddListener (OnButtonClose);
 			gameObject.SetActive (false);
 		}
 
@@ -35,13 +37,22 @@ namespace BE
 		}
 
 		/// <summary>
-		/// The plugin's one answer: closes the panel back to the result screen.
+		/// Closes the panel back to the result screen; a cancelled share gets no answer while time is frozen.
+		/// </summary>
+		public void OnButtonClose ()
+		{
+			BEAudioManager.SoundPlay (6);
+			gameObject.SetActive (false);
+			UIResult.instance.gameObject.SetActive (true);
+		}
+
+		/// <summary>
+		/// The plugin's answer: closes the panel back to the result screen.
 		/// </summary>
 		void OnShared (bool ok)
 		{
 			Debug.Log ("Shared: " + ok);
-			gameObject.SetActive (false);
-			UIResult.instance.gameObject.SetActive (true);
+			OnButtonClose ();
 		}
 	}
 }
