@@ -12,7 +12,6 @@ using Pathfinding;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using Object = UnityEngine.Object;
 
 public static class Example
 {

@@ -45,5 +45,4 @@ public static class Battle
     public static GameObject Find(string path) => Example.Find(path);
     public static T Get<T>(string path) => Example.Find(path).GetComponent<T>();
     public static bool Shown(string path) => Example.Find(path).activeInHierarchy;
-    public static object Call(string target, string method, params string[] args) => Example.Call(target, method, args);
 }

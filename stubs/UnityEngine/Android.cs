@@ -50,8 +50,7 @@ namespace UnityEngine
 
         public T GetStatic<T>(string fieldName)
         {
-            var f = type.GetField(fieldName, BindingFlags.Public | BindingFlags.Static);
-            return Wrap<T>(f != null ? f.GetValue(null) : type.GetProperty(fieldName, BindingFlags.Public | BindingFlags.Static).GetValue(null));
+            return Wrap<T>(type.GetField(fieldName, BindingFlags.Public | BindingFlags.Static).GetValue(null));
         }
     }
 

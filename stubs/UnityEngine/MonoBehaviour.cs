@@ -32,12 +32,6 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal float seconds;
-        public WaitForSeconds(float seconds) { this.seconds = seconds; }
-    }
-
     public class WaitForSecondsRealtime : YieldInstruction
     {
         internal float seconds;
@@ -66,17 +60,11 @@ namespace UnityEngine
             var y = routine.Current;
             if (y is WaitForEndOfFrame) {
                 endOfFrame = true;
-            } else if (y is WaitForSeconds s) {
-                float until = Time.time + s.seconds;
-                ready = () => Time.time >= until;
             } else if (y is WaitForSecondsRealtime r) {
                 float until = Time.realtimeSinceStartup + r.seconds;
                 ready = () => Time.realtimeSinceStartup >= until;
             } else if (y is Coroutine c) {
                 ready = () => c.done;
-            } else if (y is IEnumerator e) {
-                var nested = owner.StartCoroutine(e);
-                ready = () => nested == null || nested.done;
             }
         }
     }

@@ -1,7 +1,6 @@
 // Stand-in for the game engine's object model (UnityEngine.Object, GameObject, Component, Behaviour):
 // objects and components, activation with the Awake/OnEnable/OnDisable lifecycle, deep-copying Instantiate.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -207,16 +206,6 @@ namespace UnityEngine
             if (v is Object o) return map.TryGetValue(o, out var m) ? m : o;
             if (v is UnityEvent e) return e.Copy(d => Remap(d.Target, map) is object target && target != d.Target
                 ? Delegate.CreateDelegate(d.GetType(), target, d.Method) : d);
-            if (v is Object[] array) {
-                var a = (Object[])array.Clone();
-                for (int i = 0; i < a.Length; i++) a[i] = (Object)Remap(a[i], map);
-                return a;
-            }
-            if (v is IList list && v.GetType().IsGenericType && typeof(Object).IsAssignableFrom(v.GetType().GetGenericArguments()[0])) {
-                var l = (IList)Activator.CreateInstance(v.GetType());
-                foreach (var item in list) l.Add(Remap(item, map));
-                return l;
-            }
             return v;
         }
     }
@@ -225,11 +214,9 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 
         internal virtual Component Clone() { return (Component)MemberwiseClone(); }
     }

@@ -173,7 +173,7 @@ namespace UnityEngine
     {
         Material _material;
         public bool enabled = true;
-        public Material material { get { return _material ?? (_material = new Material { name = name + " (Instance)" }); } set { _material = value; } }
+        public Material material { get { return _material ?? (_material = new Material { name = name + " (Instance)" }); } }
     }
 
     public class LineRenderer : Renderer
@@ -198,8 +198,6 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public bool mute;
-
-        public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1); }
 
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
