@@ -54,7 +54,7 @@ public class Mission1_1 : MissionEvents
         }
 
         // A turret built before the arrow asked for it skips messages 3 and 4 and unlocks the UI.
-        if (Event == "TurretCreate" && WaitingFor != "TurretCreate" && GameStart)
+        if (Event == "TurretCreate" && WaitingFor != "TurretCreate" && GameStart && !TextEventDone)
         {
             messageController.SetEndByNumber(3);
             messageController.SetEndByNumber(4);
@@ -107,9 +107,10 @@ public class Mission1_1 : MissionEvents
         }
 
         // Checked on every event, so a wave that began while another step was pending still ends
-        // the wait.
+        // the wait, once.
         if (WaitingFor == "WaveStarted" && waveStarted)
         {
+            WaitingFor = string.Empty;
             messageController.EndTuttorialEvent();
         }
 

@@ -31,11 +31,14 @@ public class TutorialTests
         Assert.Equal(5, Shown);
         Assert.False(Arrow.activeSelf);
         Assert.True(InGameUI);
-        Battle.Run(Tap, Wave);
-        Assert.Contains("Message 7:", Battle.Log);
+        // Another turret leaves the wave step waiting, and the ended step ends no later message.
+        Battle.Run(Tap, Ev + "TurretCreate", Wave);
+        Assert.Equal(7, Shown);
         Battle.Run("frames 151");
         Assert.Equal(8, Shown);
-        Battle.Run(Wave, "frames 151");
+        Battle.Run(Wave);
+        Assert.Equal(8, Shown);
+        Battle.Run("frames 151");
         Assert.Equal(9, Shown);
     }
 
