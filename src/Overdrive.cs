@@ -60,8 +60,10 @@ public class Overdrive : MonoBehaviour {
         }
 
         // Overdrive speed upgrades shorten the charge, so a sum of 0.2 turns 5 into 4. The bar's
-        // max is set after this, so it is the reduced charge.
-        fullCharge = GetFullCharge * (1 - TDDatabase.GetTowerType(tower.Type).GetSumUpgradeValue(WeaponBuff.Stat.overdriveSpeed));
+        // max is set after this, so it is the reduced charge. Without a turret there is no upgrade.
+        if (tower) {
+            fullCharge = GetFullCharge * (1 - TDDatabase.GetTowerType(tower.Type).GetSumUpgradeValue(WeaponBuff.Stat.overdriveSpeed));
+        }
         UIPlate.Shield.maxValue = GetFullCharge;
     }
     
@@ -159,13 +161,13 @@ public class Overdrive : MonoBehaviour {
         activeParticlesSpawned.transform.position = transform.position;
         activeParticlesSpawned.SwitchActive(true);
         foreach (var buff in buffs) {
-            tower.AddBuff(buff);
+            if (tower) tower.AddBuff(buff);
         }
     }
     
     void OnStopWorking() {
         activeParticlesSpawned.SwitchActive(false);
-        tower.RemoveBuff(this);
+        if (tower) tower.RemoveBuff(this);
     }
 
     void StartWave() {

@@ -35,6 +35,19 @@ public class TowerTests
     }
 
     [Fact]
+    public void OverdriveOnAPlatformWithoutTurretChargesAndFlashesOn()
+    {
+        Battle.Plain("Mission2_7");
+        Battle.Find("Platform1").AddComponent<Overdrive>().buffs = new[] { new WeaponBuff() };
+        Battle.Run("frames 152");
+        Assert.Equal(5f, Bar("Platform1").Shield.maxValue);
+        Bar("Platform1").Button.onClick.Invoke();
+        Battle.Run("frames 91");
+        Assert.Contains("Flash reached Platform2", Battle.Log);
+        Assert.Equal(0f, Bar("Platform1").Shield.value);
+    }
+
+    [Fact]
     public void BusyManualTowerRefusesOverdrive()
     {
         Battle.Plain("Mission2_7", null, "frames 1");
