@@ -109,6 +109,9 @@ public class MepBorderSide : MonoBehaviour {
         
         for (int i = 0; i < sections.Count; i++) {
             var section = sections[i];
+            if (enterGates.Contains(section) || exitGates.Contains(section)) {
+                continue;
+            }
             // A visible section right next to a gap run, on either side, becomes an edge prop, and
             // entry edges take priority over exit edges.
             if (!enterGates.Contains(section) && i < sections.Count - 1 && enterGates.Contains(sections[i + 1])) {
