@@ -325,6 +325,7 @@ public class SharePlugin : MonoBehaviour {
             }
             // SetPixel changes only take effect on the texture after Apply.
             screenShot.Apply();
+            GameObject.Destroy(instantWater);
         }
         return screenShot;
     }

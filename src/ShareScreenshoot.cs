@@ -114,6 +114,7 @@ public class ShareScreenshoot : MonoBehaviour {
                 }
             }
             screenShot.Apply();
+            GameObject.Destroy(instantWater);
         }
 
         GameObject.Destroy(renderTexure);
