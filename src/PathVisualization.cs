@@ -9,6 +9,7 @@ public class PathVisualization : MonoBehaviour {
     Vector3 endPoint;
     public bool hide;
     public int showOn;
+    System.Action<NavGraph> onGraphPostScan;
     
     /// <summary>
     /// The path is drawn again after every graph scan, since placing towers can change the route.
@@ -16,7 +17,8 @@ public class PathVisualization : MonoBehaviour {
     void Start() {
         DrawPathAstar(startPoint, endPoint);
 
-        AstarPath.OnGraphPostScan += graph => DrawPathAstar(startPoint, endPoint);
+        onGraphPostScan = graph => DrawPathAstar(startPoint, endPoint);
+        AstarPath.OnGraphPostScan += onGraphPostScan;
 
         if (hide) {
             // A hidden path shows after the wave numbered showOn ends. Until then OnPathComplete
@@ -28,6 +30,10 @@ public class PathVisualization : MonoBehaviour {
                 }
             };
         }
+    }
+    
+    void OnDestroy() {
+        AstarPath.OnGraphPostScan -= onGraphPostScan;
     }
     
     public void Init(Vector3 startPoint, Vector3 endPoint, BEPath bePath) {
