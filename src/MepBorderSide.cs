@@ -114,16 +114,16 @@ public class MepBorderSide : MonoBehaviour {
             }
             // A visible section right next to a gap run, on either side, becomes an edge prop, and
             // entry edges take priority over exit edges.
-            if (!enterGates.Contains(section) && i < sections.Count - 1 && enterGates.Contains(sections[i + 1])) {
+            if (i < sections.Count - 1 && enterGates.Contains(sections[i + 1])) {
                 Replace(section, enterGate);
             }
-            else if (!enterGates.Contains(section) && i > 0 && enterGates.Contains(sections[i - 1])) {
+            else if (i > 0 && enterGates.Contains(sections[i - 1])) {
                 Replace(section, enterGate);
             }
-            else if (!exitGates.Contains(section) && i < sections.Count - 1 && exitGates.Contains(sections[i + 1])) {
+            else if (i < sections.Count - 1 && exitGates.Contains(sections[i + 1])) {
                 Replace(section, exitGate);
             }
-            else if (!exitGates.Contains(section) && i > 0 && exitGates.Contains(sections[i - 1])) {
+            else if (i > 0 && exitGates.Contains(sections[i - 1])) {
                 Replace(section, exitGate);
             }
         }
