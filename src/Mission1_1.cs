@@ -22,7 +22,7 @@ public class Mission1_1 : MissionEvents
     public override void Start()
     {
         messageController = GameObject.Find("BE").GetComponent<MessageController>();
-        ajh = GameObject.FindGameObjectWithTag("BattleUI").GetComponent<TutorialAutoArrow>();
+        autoArrow = GameObject.FindGameObjectWithTag("BattleUI").GetComponent<TutorialAutoArrow>();
         // In mode 0 the in-game UI stays off until a turret is built.
         if (PlayerInfo.Instance.Mode == 0)
         {
@@ -65,7 +65,7 @@ public class Mission1_1 : MissionEvents
 
         if (Event == "TurretCreate" && WaitingFor == "TurretCreate")
         {
-            ajh.HideArrow();
+            autoArrow.HideArrow();
 
             // TextEventDone keeps later turrets from closing the step again.
             if (!TextEventDone)
@@ -86,7 +86,7 @@ public class Mission1_1 : MissionEvents
             GameObject target = UICirclePopup.GetButtonTurret(0);
             if (target != null)
             {
-                ajh.ShowArrow(target.transform.position);
+                autoArrow.ShowArrow(target.transform.position);
                 setWaitEvent("TurretCreate");
             }
         }
@@ -95,7 +95,7 @@ public class Mission1_1 : MissionEvents
         // 3.
         if(Event == "HideMenu" && WaitingFor == "TurretCreate")
         {
-            ajh.HideArrow();
+            autoArrow.HideArrow();
 
             Debug.Log("Turret No Create!");
 

@@ -16,7 +16,7 @@ public class Mission1_2 : MissionEvents
     public override void Start()
     {
         messageController = GameObject.Find("BE").GetComponent<MessageController>();
-        ajh = GameObject.FindGameObjectWithTag("BattleUI").GetComponent<TutorialAutoArrow>();
+        autoArrow = GameObject.FindGameObjectWithTag("BattleUI").GetComponent<TutorialAutoArrow>();
 
     }
 
@@ -41,7 +41,7 @@ public class Mission1_2 : MissionEvents
         {
             if (WaitingFor == "UseAbility" && !TextEventDone)
             {
-                ajh.HideArrow();
+                autoArrow.HideArrow();
                 
                 messageController.EndTuttorialEvent();
             }
@@ -56,7 +56,7 @@ public class Mission1_2 : MissionEvents
         // Realtime wait, so the delay passes even when the time scale is zero.
         yield return new WaitForSecondsRealtime(0.2f);
 
-        ajh.HideArrow();
+        autoArrow.HideArrow();
 
         messageController.EndTuttorialEvent();
     }

@@ -16,7 +16,7 @@ public class Mission1_5 : MissionEvents
     public override void Start()
     {
         messageController = GameObject.Find("BE").GetComponent<MessageController>();
-        ajh = GameObject.FindGameObjectWithTag("BattleUI").GetComponent<TutorialAutoArrow>();
+        autoArrow = GameObject.FindGameObjectWithTag("BattleUI").GetComponent<TutorialAutoArrow>();
 
     }
 

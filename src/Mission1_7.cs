@@ -16,7 +16,7 @@ public class Mission1_7 : MissionEvents
     public override void Start()
     {
         messageController = GameObject.Find("BE").GetComponent<MessageController>();
-        ajh = GameObject.FindGameObjectWithTag("BattleUI").GetComponent<TutorialAutoArrow>();
+        autoArrow = GameObject.FindGameObjectWithTag("BattleUI").GetComponent<TutorialAutoArrow>();
 
     }
 
@@ -32,7 +32,7 @@ public class Mission1_7 : MissionEvents
 
         if (Event == "ShowMenu" && WaitingFor == "ShowMenu")
         {
-            ajh.HideArrow();
+            autoArrow.HideArrow();
 
             // TargetGO must be set before starting WaitAndShow, which gets only the delay.
             TargetGO = UICirclePopup.GetButton(UICirclePopup.ButtonType.platformBuild);
@@ -51,7 +51,7 @@ public class Mission1_7 : MissionEvents
 
         if (Event == "BuildPlatformOnMouseUp" && WaitingFor == "BuildPlatformOnMouseUp")
         {
-            ajh.HideArrow();
+            autoArrow.HideArrow();
 
             messageController.EndTuttorialEvent();
             // After the release the flow waits for the menu again, which then points at the
@@ -65,13 +65,13 @@ public class Mission1_7 : MissionEvents
             Debug.Log("Skip 3.4");
             messageController.SetEndByNumber(3);
             messageController.SetEndByNumber(4);
-            ajh.HideArrow();
+            autoArrow.HideArrow();
         }
 
         // Closing the menu without building restarts from opening it.
         if (Event == "HideMenu" && WaitingFor == "BuildPlatform")
         {
-            ajh.HideArrow();
+            autoArrow.HideArrow();
 
             Debug.Log("HideMenu");
             setWaitEvent("ShowMenu");
@@ -79,7 +79,7 @@ public class Mission1_7 : MissionEvents
 
         if (Event == "FinishBuilding" && WaitingFor == "BuildPlatform")
         {
-            ajh.HideArrow();
+            autoArrow.HideArrow();
 
             // Only the first finished platform closes the step.
             if (!TextEventDone)

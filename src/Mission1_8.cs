@@ -14,7 +14,7 @@ public class Mission1_8 : MissionEvents
         MissionEvents.instance = this;
 
         messageController = GameObject.Find("BE").GetComponent<MessageController>();
-        ajh = GameObject.FindGameObjectWithTag("BattleUI").GetComponent<TutorialAutoArrow>();
+        autoArrow = GameObject.FindGameObjectWithTag("BattleUI").GetComponent<TutorialAutoArrow>();
 
     }
 
@@ -53,7 +53,7 @@ public class Mission1_8 : MissionEvents
             messageController.SetEndByNumber(3);
             messageController.SetEndByNumber(4);
             messageController.SetEndByNumber(5);
-            ajh.HideArrow();
+            autoArrow.HideArrow();
             setWaitEvent(string.Empty);
             
 
@@ -71,7 +71,7 @@ public class Mission1_8 : MissionEvents
 
         if (Event == "HideMenu")
         {
-            ajh.HideArrow();
+            autoArrow.HideArrow();
 
             Debug.Log("HideMenu");
         }
@@ -79,7 +79,7 @@ public class Mission1_8 : MissionEvents
 
         if (Event == "OnEndDrag" && WaitingFor == "OnEndDrag")
         {
-            ajh.HideArrow();
+            autoArrow.HideArrow();
 
             Debug.Log("OnEndDrag!");
             messageController.EndTuttorialEvent();

@@ -11,7 +11,7 @@ namespace BE
 	{
 		public static MissionEvents instance;
 		public string WaitingFor;
-		public TutorialAutoArrow ajh;
+		public TutorialAutoArrow autoArrow;
 		public GameObject TargetGO;
 
 		public virtual void Start ()
@@ -35,7 +35,7 @@ namespace BE
 		{
 			yield return new WaitForSecondsRealtime (delay);
 			if (TargetGO != null)
-				ajh.ShowArrow (TargetGO.transform.position);
+				autoArrow.ShowArrow (TargetGO.transform.position);
 		}
 	}
 }
