@@ -105,7 +105,7 @@ public class TowerTests
     }
 
     [Fact]
-    public void PrepassLightsSetShaderGlobals()
+    public void PrePassLightsSetShaderGlobals()
     {
         Battle.Plain("Mission2_7", null, "call Lights SetActive true", "frames 1");
         Assert.Contains("prePassLightsCount = 2", Battle.Log);

@@ -268,7 +268,7 @@ namespace BE
 						stars [i].color = new Color (1f, 1f, 1f, 0.7f);
 					} else {
 						//Sound
-						StartCoroutine (WaitAndPrint (delay));
+						StartCoroutine (WaitAndPlayStarSound (delay));
 
 						//Animation
 						BETween tw = BETween.scale (stars [i].gameObject, 0.2f, new Vector3 (0.7f, 0.7f, 0.7f), new Vector3 (1, 1, 1));
@@ -524,7 +524,7 @@ namespace BE
 		/// <summary>
 		/// Plays the star sound after a delay in real time, since scaled time is frozen here.
 		/// </summary>
-		IEnumerator WaitAndPrint (float waitTime)
+		IEnumerator WaitAndPlayStarSound (float waitTime)
 		{
 			yield return StartCoroutine (CoroutineUtilities.WaitForRealTime (waitTime));
 			if (SoundManager.Instance) {
