@@ -27,10 +27,10 @@ namespace BE
 		/// </summary>
 		private bool NeedShowHintAbility {
 			set {
-				PlayerPrefs.SetInt ("abilityHint", (bool)value ? 0 : 1);
+				PlayerPrefs.SetInt ("abilityHint", value ? 0 : 1);
 			}
 			get {
-				return PlayerPrefs.GetInt ("abilityHint", 0) == 0 ? (bool)true : (bool)false;
+				return PlayerPrefs.GetInt ("abilityHint", 0) == 0;
 			}
 		}
 
@@ -47,7 +47,7 @@ namespace BE
 			// Assumes at least three entries in images; only the page matching Stage is left
 			// active.
 			for (int i = 0; i < 3; i++) {
-				images [i].SetActive (Stage == i ? true : false);
+				images [i].SetActive (Stage == i);
 			}
 			// Stages 0 and 1 offer Skip and Next, the last stage only Got It; any other stage
 			// leaves the buttons unchanged.
@@ -63,7 +63,6 @@ namespace BE
 				ButtonSkip.SetActive (false);
 				ButtonNext.SetActive (false);
 				ButtonGotIt.SetActive (true);
-			} else {
 			}
 
 		}
