@@ -302,7 +302,7 @@ namespace BE
 					newStars = true;
 					// Pays StarCost/2 × (n(n+1) − m(m+1)), so star k is worth k × StarCost. With
 					// StarCost 10, going from 1 to 3 stars gives 5 × (12 − 2) = 50.
-					credit = (int)BESetting.StarCost /2 * (star * (star + 1) - 
+					credit = BESetting.StarCost /2 * (star * (star + 1) - 
 						BESetting.SceneScore [BESetting.ActiveSceneID] * (BESetting.SceneScore [BESetting.ActiveSceneID] + 1));
 					recordText.text = "+" + credit;
 					BESetting.SetStageStar (star);
@@ -310,13 +310,13 @@ namespace BE
 					recordPanel.SwitchActive (false);
 				}
 
-				credits = (ObscuredInt)credit;
+				credits = credit;
 				// Half of the gold held at the end is added to the credits.
-				credits = (ObscuredInt)((int)credits + (int)SceneGame.Gold.Current()/2);
+				credits = credits + (int)SceneGame.Gold.Current()/2;
 				
 				if(PlayerInfo.Instance.CreditsDouble)
 				{
-                    credits = (int)((int)credits * BESetting.DoublerMult);
+                    credits = credits * BESetting.DoublerMult;
 				}
 
                 earnedText.text = credits.ToString();
@@ -329,9 +329,9 @@ namespace BE
 				dollar = new BENumber(BENumber.IncType.VALUE, 0, 1000, SceneGame.Gold.Current());
                 dollar.Speed = 1;
 				dollar.AddUIText(dollarText);
-				dollar.ChangeTo((double)0);
+				dollar.ChangeTo(0);
 
-				dollarReward = new BENumber(BENumber.IncType.VALUE, 0, 1000, (int)0);
+				dollarReward = new BENumber(BENumber.IncType.VALUE, 0, 1000, 0);
                 dollarReward.Speed = 1;
                 dollarReward.AddUIText(dollarRewardText);
 
@@ -346,10 +346,10 @@ namespace BE
 
                 // Credits are saved only when positive; with zero the credit icon, text and record
                 // panel are hidden.
-                if ((int)credits > 0) {
+                if (credits > 0) {
 					creditsIcon.gameObject.SetActive (true);
 					earnedText.gameObject.SetActive (true);
-                    BESetting.SetCreditsForWin((int)credits);
+                    BESetting.SetCreditsForWin(credits);
 				} else {
 					recordPanel.SwitchActive (false);
 					creditsIcon.gameObject.SetActive (false);
@@ -377,23 +377,23 @@ namespace BE
 
 				// A defeat pays per wave cleared at the current difficulty's rate. Example: dying
 				// on wave 6 with a rate of 10 gives 5 × 10 = 50.
-				credits = (ObscuredInt)(BESpawn.instance.GetWaveID()-1) ;
+				credits = BESpawn.instance.GetWaveID()-1 ;
 				switch(PlayerInfo.Instance.Mode)
 				{
 					case 0: 
-						credits = credits * (int)BESetting.LooseWaveCost;
+						credits = credits * BESetting.LooseWaveCost;
 					break;
 					case 1: 
-						credits = credits * (int)BESetting.LooseWaveHardCost;
+						credits = credits * BESetting.LooseWaveHardCost;
 					break;
 					case 2: 
-						credits = credits * (int)BESetting.LooseWaveInsaneCost;
+						credits = credits * BESetting.LooseWaveInsaneCost;
 					break;
 				}
 
 				if(PlayerInfo.Instance.CreditsDouble)
 				{
-                    credits = (int)((int)credits * BESetting.DoublerMult);
+                    credits = credits * BESetting.DoublerMult;
 				}
 
                 earnedText.text = credits.ToString();
@@ -404,7 +404,7 @@ namespace BE
 				stdRewardPanel.SwitchActive (true);
 				dollarRewardPanel.SwitchActive (false);
 
-				BESetting.SetCreditsForFail((int)credits);
+				BESetting.SetCreditsForFail(credits);
 				
 				// Grants one free support on defeat while the support hint hasn't been shown, once
 				// more than one scene has been cleared.
@@ -498,8 +498,8 @@ namespace BE
                     Debug.Log("The ad was successfully shown.");                   
 					// Saves base plus bonus, so with additionMult 2 the player gets three times
 					// the base in total.
-					BESetting.SetCreditsForFail((int)credits + (int)credits * additionMult);
-					earnedText.text = ((int)credits + (int)credits * additionMult).ToString();
+					BESetting.SetCreditsForFail(credits + credits * additionMult);
+					earnedText.text = (credits + credits * additionMult).ToString();
 					doublerPanel.SwitchActive(false);
 					WindowRotator.Instance.RewardedADSShown();
                     AddEvent("DoubleRewardADS", new Dictionary<string, object>() { { "Action", "Used" } });
@@ -540,7 +540,7 @@ namespace BE
 				return;
 			}
 			
-			PlayerInfo.Instance.Hard -= (int)BESetting.PriceSupport;
+			PlayerInfo.Instance.Hard -= BESetting.PriceSupport;
 			PlayerInfo.Instance.Support++;
 			supportPanel.SwitchActive (false);
 			SupportManager.Instance.UpdateCounter ();
@@ -554,8 +554,8 @@ namespace BE
 				return;
 			}
 			
-			PlayerInfo.Instance.Hard -= (int)BESetting.PriceSupportPack;
-			PlayerInfo.Instance.Support += (int)BESetting.SupportPackCount;
+			PlayerInfo.Instance.Hard -= BESetting.PriceSupportPack;
+			PlayerInfo.Instance.Support += BESetting.SupportPackCount;
 			supportPackPanel.SwitchActive (false);
 			SupportManager.Instance.UpdateCounter ();
 			AddEvent ("CallSupportPack", new Dictionary<string, object> () {{ "Action", "Buy"}});
