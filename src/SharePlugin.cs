@@ -272,7 +272,7 @@ public class SharePlugin : MonoBehaviour {
         if (watermark != null)
         {
             // Works on a copy, so the resize leaves the watermark asset unchanged.
-            Texture2D instantWater = GameObject.Instantiate(watermark) as Texture2D;
+            Texture2D instantWater = GameObject.Instantiate(watermark);
 
             if (Screen.width > Screen.height)
             {
@@ -280,7 +280,7 @@ public class SharePlugin : MonoBehaviour {
                 // dr is the largest scale that fits the watermark on screen. For example,
                 // 1920x1080 with a 512x256 mark gives dr = min(3.75, 4.22) = 3.75, and dividing by
                 // 3.5 gives 548x274.
-                float dr = Mathf.Min((((float)Screen.width) / ((float)instantWater.width)), (((float)Screen.height) / ((float)instantWater.height)));
+                float dr = Mathf.Min((float)Screen.width / instantWater.width, (float)Screen.height / instantWater.height);
 
                 TextureScale.Bilinear(instantWater, (int)(instantWater.width * dr / 3.5f), (int)(instantWater.height * dr / 3.5f));
 
@@ -290,7 +290,7 @@ public class SharePlugin : MonoBehaviour {
 
                 // For example, 1080x1920 with 512x256 gives dr = 2.109, and dividing by 2.75 gives
                 // 392x196.
-                float dr = Mathf.Min((((float)Screen.width) / ((float)instantWater.width)), (((float)Screen.height) / ((float)instantWater.height)));
+                float dr = Mathf.Min((float)Screen.width / instantWater.width, (float)Screen.height / instantWater.height);
 
                 TextureScale.Bilinear(instantWater, (int)(instantWater.width * dr / 2.75f), (int)(instantWater.height * dr / 2.75f));
             }

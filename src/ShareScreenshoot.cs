@@ -73,7 +73,7 @@ public class ShareScreenshoot : MonoBehaviour {
             if (Screen.width > Screen.height)
             {
 
-                float dr = Mathf.Min((((float)Screen.width) / ((float)instantWater.width)), (((float)Screen.height) / ((float)instantWater.height)));
+                float dr = Mathf.Min((float)Screen.width / instantWater.width, (float)Screen.height / instantWater.height);
 
                 TextureScale.Bilinear(instantWater, (int)(instantWater.width * dr / 3.5f), (int)(instantWater.height * dr / 3.5f));
 
@@ -81,7 +81,7 @@ public class ShareScreenshoot : MonoBehaviour {
             else
             {
 
-                float dr = Mathf.Min((((float)Screen.width) / ((float)instantWater.width)), (((float)Screen.height) / ((float)instantWater.height)));
+                float dr = Mathf.Min((float)Screen.width / instantWater.width, (float)Screen.height / instantWater.height);
 
                 TextureScale.Bilinear(instantWater, (int)(instantWater.width * dr / 2.75f), (int)(instantWater.height * dr / 2.75f));
             }
